@@ -38,13 +38,13 @@ namespace AssetDataWrapperExample
             byte[] payload = null;
             CommonInfo.DATA_ENCRYPTION_ENABLE = false;
             new FactType_Environment().generatePayload(environment, ref payload);
-            Console.WriteLine(Encoding.ASCII.GetString(payload));
+            Console.WriteLine(Encoding.UTF8.GetString(payload));
             new FactType_Health().generatePayload(health, ref payload);
-            Console.WriteLine(Encoding.ASCII.GetString(payload));
+            Console.WriteLine(Encoding.UTF8.GetString(payload));
             new FactType_Information().generatePayload(information, ref payload);
-            Console.WriteLine(Encoding.ASCII.GetString(payload));
+            Console.WriteLine(Encoding.UTF8.GetString(payload));
             new FactType_Utilization().generatePayload(utilization, ref payload);
-            Console.WriteLine(Encoding.ASCII.GetString(payload));
+            Console.WriteLine(Encoding.UTF8.GetString(payload));
 
             CommonInfo.DATA_ENCRYPTION_ENABLE = true;
             Console.WriteLine("Encryption on, no key: " + new FactType_Utilization().generatePayload(utilization, ref payload));

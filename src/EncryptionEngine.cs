@@ -25,7 +25,7 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
                     {
                         using (CryptoStream cryptoStream = new CryptoStream(memoryStream, transform, CryptoStreamMode.Write))
                         {
-                            using (StreamWriter streamWriter = new StreamWriter(cryptoStream, Encoding.ASCII))
+                            using (StreamWriter streamWriter = new StreamWriter(cryptoStream, new UTF8Encoding(false)))
                             {
                                 streamWriter.Write(inputData);
                             }
@@ -38,8 +38,8 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
             }
             else
             {
-                ASCIIEncoding ascii = new ASCIIEncoding();
-                return ascii.GetBytes(inputData);
+                UTF8Encoding utf8 = new UTF8Encoding();
+                return utf8.GetBytes(inputData);
             }
             
         }

@@ -22,7 +22,13 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
             if (value =="[")
                 keyLine = keyLine + "\"" + key + "\": " + value;
             else
-                keyLine = keyLine + "\"" + key + "\": \"" + value + "\"";
+            {
+                //Escape quotes, backslashes and control characters so that the value stays one JSON string
+                string escapedValue = "";
+                foreach (char c in value ?? "")
+                    escapedValue = escapedValue + (c == '"' || c == '\\' ? "\\" + c : c < ' ' ? "\\u" + ((int)c).ToString("x4") : c.ToString());
+                keyLine = keyLine + "\"" + key + "\": \"" + escapedValue + "\"";
+            }
 
             if (lastSymbol == JSON_LINE_LAST_SYMBOL.NO_COMMA)
                 keyLine = keyLine + "\n";

@@ -16,7 +16,7 @@ namespace AssetDataWrapper.Tests
     {
         private static JsonElement parsePlain(byte[] bytes)
         {
-            JsonElement root = JsonDocument.Parse(Encoding.ASCII.GetString(bytes)).RootElement;
+            JsonElement root = JsonDocument.Parse(Encoding.UTF8.GetString(bytes)).RootElement;
             Assert.False(string.IsNullOrEmpty(root.GetProperty("version").GetString()));
             DateTime.ParseExact(root.GetProperty("time_stamp").GetString(), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             return root;
@@ -42,7 +42,7 @@ namespace AssetDataWrapper.Tests
         {
             return new List<UtilizationStruct>
             {
-                new UtilizationStruct { itemType = UtilizationItemType.FrontPanel, itemName = "keypad", notes = "n1", lastUsedDate = "2026-01-02" },
+                new UtilizationStruct { itemType = UtilizationItemType.FrontPanel, itemName = "keypad", notes = "n1 é", lastUsedDate = "2026-01-02" },
                 new UtilizationStruct { itemType = UtilizationItemType.License, itemName = "opt 1", notes = "n2", lastUsedDate = "2026-01-03" },
                 new UtilizationStruct { itemType = UtilizationItemType.Remote, itemName = "SCPI", notes = "n3", lastUsedDate = "2026-01-04" }
             };
@@ -63,7 +63,7 @@ namespace AssetDataWrapper.Tests
             using (DES des = DES.Create())
             using (ICryptoTransform transform = des.CreateDecryptor(hash.Take(8).ToArray(), hash.Skip(8).Take(8).ToArray()))
             {
-                return Encoding.ASCII.GetString(transform.TransformFinalBlock(data, 0, data.Length));
+                return Encoding.UTF8.GetString(transform.TransformFinalBlock(data, 0, data.Length));
             }
         }
 
@@ -129,7 +129,7 @@ namespace AssetDataWrapper.Tests
             {
                 new InformationStruct { infoType = InformationType.Info_License,
                     licenseTypeStruct = new LicenseStruct { licenseName = "basic", optionNumber = "N1", expireDate = "2027-01-01" } },
-                new InformationStruct { infoType = InformationType.Info_Error, msgTypeStruct = new MsgStruct { msg = "e1" } },
+                new InformationStruct { infoType = InformationType.Info_Error, msgTypeStruct = new MsgStruct { msg = "e1 \"x\" \\ \n" } },
                 new InformationStruct { infoType = InformationType.Info_Warning, msgTypeStruct = new MsgStruct { msg = "w1" } },
                 new InformationStruct { infoType = InformationType.Info_Hardware, msgTypeStruct = new MsgStruct { msg = "h1" } },
                 new InformationStruct { infoType = InformationType.Info_Information, msgTypeStruct = new MsgStruct { msg = "i1" } }
@@ -142,7 +142,7 @@ namespace AssetDataWrapper.Tests
             Assert.Equal(new[]
             {
                 "information_type=license,license_name=basic,option_number=N1,expire_date=2027-01-01",
-                "information_type=error,message=e1",
+                "information_type=error,message=e1 \"x\" \\ \n",
                 "information_type=warning,message=w1",
                 "information_type=hardware,message=h1",
                 "information_type=information,message=i1"
@@ -159,7 +159,7 @@ namespace AssetDataWrapper.Tests
 
             Assert.Equal(new[]
             {
-                "utilization_type=frontPanel,item_name=keypad,notes=n1,last_used_date=2026-01-02",
+                "utilization_type=frontPanel,item_name=keypad,notes=n1 é,last_used_date=2026-01-02",
                 "utilization_type=license,item_name=opt 1,notes=n2,last_used_date=2026-01-03",
                 "utilization_type=remote,item_name=SCPI,notes=n3,last_used_date=2026-01-04"
             }, parsePlain(bytes).GetProperty("utilization").EnumerateArray().Select(fields));
@@ -172,7 +172,7 @@ namespace AssetDataWrapper.Tests
             CommonInfo.DATA_ENCRYPTION_ENABLE = false;
             byte[] plainBytes = null;
             Assert.Equal(ASSET_MGMT_ERROR_CODE.ERR_OK, factType.generatePayload(threeUtilizations(), ref plainBytes));
-            string json = Encoding.ASCII.GetString(plainBytes);
+            string json = Encoding.UTF8.GetString(plainBytes);
             parsePlain(plainBytes);
 
             CommonInfo.DATA_ENCRYPTION_ENABLE = true;
@@ -184,6 +184,7 @@ namespace AssetDataWrapper.Tests
             CommonInfo.ENCRYPTION_KEY = "first key";
             Assert.Equal(ASSET_MGMT_ERROR_CODE.ERR_OK, factType.generatePayload(threeUtilizations(), ref bytes));
             Assert.Equal(withoutTimeStamp(json), withoutTimeStamp(decrypt(bytes, "first key")));
+            Assert.Contains("n1 é", json);
 
             CommonInfo.ENCRYPTION_KEY = "second key";
             byte[] otherBytes = null;
