@@ -23,16 +23,16 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
                 foreach (var item in inputData)
                 {
                     engine.addOneLine(ref stringToCvrt, "{", 2, JSON_LINE_LAST_SYMBOL.NO_COMMA);
-                    string outStrVar;
-                    getDeviceTypeStr(item.deviceType, out outStrVar);
-                    engine.addOnePair(ref stringToCvrt, "device_type", outStrVar, 3);
+                    string deviceTypeStr;
+                    getDeviceTypeStr(item.deviceType, out deviceTypeStr);
+                    engine.addOnePair(ref stringToCvrt, "device_type", deviceTypeStr, 3);
                     engine.addOnePair(ref stringToCvrt, "device_name", item.deviceName, 3);
                     engine.addOnePair(ref stringToCvrt, "notes", item.notes, 3);
 
                     engine.addOnePair(ref stringToCvrt, "metric_name", item.metricName, 3);
-                    string outStrVar2 = "";
-                    CommonMethod.getValueTypeStr(item.valueType, out outStrVar2);
-                    engine.addOnePair(ref stringToCvrt, "value_type", outStrVar2, 3);
+                    string valueTypeStr = "";
+                    CommonMethod.getValueTypeStr(item.valueType, out valueTypeStr);
+                    engine.addOnePair(ref stringToCvrt, "value_type", valueTypeStr, 3);
 
                     engine.addOnePair(ref stringToCvrt, "num_double_digits", item.numDoubleDigit.ToString(), 3);
                     engine.addOnePair(ref stringToCvrt, "value", item.value, 3);
@@ -58,9 +58,9 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
                     else
                         engine.addOnePair(ref stringToCvrt, "yellow_min", item.yellowMin.ToString(), 3);
 
-                    string outStrVar3 = "";
-                    CommonMethod.getUnitStr(item.units, out outStrVar3, item.customUnits);
-                    engine.addOnePair(ref stringToCvrt, "units", outStrVar3, 3, JSON_LINE_LAST_SYMBOL.NO_COMMA);
+                    string unitStr = "";
+                    CommonMethod.getUnitStr(item.units, out unitStr, item.customUnits);
+                    engine.addOnePair(ref stringToCvrt, "units", unitStr, 3, JSON_LINE_LAST_SYMBOL.NO_COMMA);
 
                     if (item.Equals(inputData.Last()))
                     {

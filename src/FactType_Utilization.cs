@@ -22,9 +22,9 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
                 foreach (var item in inputData)
                 {
                     engine.addOneLine(ref stringToCvrt, "{", 2, JSON_LINE_LAST_SYMBOL.NO_COMMA);
-                    string outStrVar;
-                    getItemTypeStr(item.itemType, out outStrVar);
-                    engine.addOnePair(ref stringToCvrt, "utilization_type", outStrVar, 3);
+                    string itemTypeStr;
+                    getItemTypeStr(item.itemType, out itemTypeStr);
+                    engine.addOnePair(ref stringToCvrt, "utilization_type", itemTypeStr, 3);
                     engine.addOnePair(ref stringToCvrt, "item_name", item.itemName, 3);
                     engine.addOnePair(ref stringToCvrt, "notes", item.notes, 3);
                     engine.addOnePair(ref stringToCvrt, "last_used_date", item.lastUsedDate, 3, JSON_LINE_LAST_SYMBOL.NO_COMMA);                   
