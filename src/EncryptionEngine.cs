@@ -38,8 +38,7 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
             }
             else
             {
-                UTF8Encoding utf8 = new UTF8Encoding();
-                return utf8.GetBytes(inputData);
+                return Encoding.UTF8.GetBytes(inputData);
             }
             
         }

@@ -10,7 +10,6 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
         {
             ASSET_MGMT_ERROR_CODE assetErrCode = ASSET_MGMT_ERROR_CODE.ERR_OK;
 
-            string stringData = "";
             try
             {
                 string stringToCvrt = "";
@@ -96,10 +95,9 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
                 engine.addOneLine(ref stringToCvrt, "]", 1, JSON_LINE_LAST_SYMBOL.NO_COMMA);
                 engine.addOneLine(ref stringToCvrt, "}", 0, JSON_LINE_LAST_SYMBOL.NO_COMMA);
                 
-                stringData = stringToCvrt;
                 if (CommonInfo.DATA_ENCRYPTION_ENABLE && CommonInfo.ENCRYPTION_KEY==null)
                    return ASSET_MGMT_ERROR_CODE.ENCRYPTION_KEY_NA;
-                retDataByte = EncryptionEngine.GetEncryptionData(stringData);
+                retDataByte = EncryptionEngine.GetEncryptionData(stringToCvrt);
             }
             catch (Exception ex)
             {
