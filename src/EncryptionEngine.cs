@@ -53,7 +53,7 @@ namespace Keysight.AssetAdvisor.AssetDataWrapper
             //Influence the hash with the key code
             for (int i = 0; i < keyArray.Length; i++)
             {
-                keyArray[i] ^= (byte)keyCode[i % 5];
+                keyArray[i] ^= (byte)keyCode[i % keyCode.Length];
             }
 
             //Copy the key and IV from the hash
